@@ -260,9 +260,9 @@ public class GamePanelMgr : MonoBehaviour
     void ShowOverPanel()
     {
         Time.timeScale = 0;
-        // Same title choice as in ShowFinishPanel: STAIRS uses the level number, ENDLESS uses
+        // Same title choice as in ShowFinishPanel: LEVEL uses the level number, ENDLESS uses
         // "levelText_0"; other modes leave the sprite as it was.
-        if (GlobalData.gameMode == GameModel.STAIRS)
+        if (GlobalData.gameMode == GameModel.LEVEL)
         {
             endTitleText.SetSprite("levelText_" + GlobalData.curLevel);
         }
@@ -276,9 +276,9 @@ public class GamePanelMgr : MonoBehaviour
         this.finishobj.gameObject.SetActive(false);
 
 
-        if (GlobalData.gameMode == GameModel.STAIRS)
+        if (GlobalData.gameMode == GameModel.LEVEL)
         {
-            // STAIRS shows percent progress; ENDLESS shows distance with two decimals, e.g. 12.5
+            // LEVEL shows percent progress; ENDLESS shows distance with two decimals, e.g. 12.5
             // becomes "12.50".
             this.overProgerssText.text = TimeCtrl.instance.progress.ToString() + "%";
         }
@@ -306,7 +306,7 @@ public class GamePanelMgr : MonoBehaviour
     /// 显示完成面板
     /// </summary>
     void ShowFinishPanel() {
-        if (GlobalData.gameMode == GameModel.STAIRS)
+        if (GlobalData.gameMode == GameModel.LEVEL)
         {
             endTitleText.SetSprite("levelText_" + GlobalData.curLevel);
         }

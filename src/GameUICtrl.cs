@@ -17,7 +17,7 @@ public class GameUICtrl : MonoBehaviour {
 	void Localization()
 	{
 		backSprite.SetSprite(string.Format("Back_{0}", UISceneMgr.language));
-		if (GlobalData.gameMode == GameModel.STAIRS)
+		if (GlobalData.gameMode == GameModel.LEVEL)
 		{
 			timeSprite.SetSprite(string.Format("Time_{0}", UISceneMgr.language));
 		}

@@ -63,7 +63,7 @@ public class TimeCtrl : MonoBehaviour
         // The display freezes once FinishRun or OverRun fires, and nothing shown clears isFinish.
         if (!isFinish)
         {
-            if (GlobalData.gameMode == GameModel.Level)
+            if (GlobalData.gameMode == GameModel.LEVEL)
             {
                 // Level mode accumulates scaled time, so pausing with timeScale 0 pauses the
                 // clock.

@@ -52,6 +52,7 @@ public class tjAdsSprite : MonoBehaviour
     {
         // Started by name because StopCon can only stop coroutines by the same string.
         StartCoroutine("ChanckStateIcon");
+        StartCoroutine("ChanckStatePromo");
 
         // UISceneMgr.tjmini is a shared flag: the insert step runs only while it is 0, and
         // ChanckState sets it to 1.

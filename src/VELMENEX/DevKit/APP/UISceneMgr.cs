@@ -65,6 +65,7 @@ public class UISceneMgr : MonoBehaviour
         GamePanelMgr.ReviveCount = 0;
 
         TJSDKBase.Instance.Setup();
+        GameAddSet.Instance.enabled = true;
 
         Debug.Log(TJDK.GO);
 

@@ -1,0 +1,5 @@
+public enum GameModel
+{
+    LEVEL,
+    ENDLESS,
+}

@@ -1,0 +1,5 @@
+public enum HeroTriggerType
+{
+    head,
+    foot,
+}
