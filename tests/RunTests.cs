@@ -312,6 +312,25 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void Revive_PutsMonstersAndTheFatGroupBack()
+    {
+        StartLevel(3);
+        Wait(1);
+        Transform monster = Find("Monster_1").transform;
+        Assert.NotEqual(7f, monster.position.x, 2);
+        Hero.transform.position = new Vector3(23.8f, 0.3f, 0);
+        Wait(1);
+        Transform birth = Find("BirthPos").transform;
+        Assert.NotEqual(0f, birth.GetChild(0).localPosition.x, 2);
+        Singleton<GameEvent>.Instance.revive();
+        Assert.Equal(7f, monster.position.x);
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.Equal(new Vector3(1.4f * i, 0, 0), birth.GetChild(i).localPosition);
+        }
+    }
+
+    [Fact]
     public void Over_ProgressIsCappedAtAHundredAndEndlessShowsTheDistance()
     {
         StartLevel(1);
