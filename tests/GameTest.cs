@@ -114,6 +114,13 @@ public abstract class GameTest
         return Find(name).GetComponent<TextMesh>().text;
     }
 
+    // The alpha of a sprite or text, active or not.
+    protected static float Alpha(string name)
+    {
+        GameObject go = World.objects.Find(o => o.name == name);
+        return go.GetComponent<tk2dBaseSprite>() ? go.GetComponent<tk2dBaseSprite>().color.a : go.GetComponent<TextMesh>().color.a;
+    }
+
     // The microphone hears a tone at this loudness, on HeroCtrl's 0 to 100 scale, from now on.
     protected static void Speak(float loudness)
     {

@@ -6,11 +6,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    static float Alpha(string name)
-    {
-        return World.objects.Find(go => go.name == name).GetComponent<tk2dBaseSprite>().color.a;
-    }
-
     static bool Locked(string button)
     {
         return Find(button).transform.Find("Lock").GetComponent<Renderer>().enabled;

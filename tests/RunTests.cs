@@ -16,12 +16,6 @@ public class RunTests : GameTest
         get { return GameObject.FindGameObjectWithTag("MainCamera").transform; }
     }
 
-    static float Alpha(string name)
-    {
-        GameObject go = World.objects.Find(o => o.name == name);
-        return go.GetComponent<tk2dBaseSprite>() ? go.GetComponent<tk2dBaseSprite>().color.a : go.GetComponent<TextMesh>().color.a;
-    }
-
     [Fact]
     public void Job11_ARunStartsWithItsHudMusicMapAndBanner()
     {

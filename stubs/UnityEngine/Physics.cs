@@ -88,26 +88,23 @@ namespace UnityEngine
         {
             Vector3 min, max;
             mover.Box(out min, out max);
+            List<Collider> solids = Colliders().FindAll(c => !c.isTrigger && !c.transform.IsChildOf(mover.transform));
             bool stoppedX;
-            float dx = SweepAxis(mover, min, max, 0, motion.x, out stoppedX);
+            float dx = SweepAxis(solids, min, max, 0, motion.x, out stoppedX);
             min.x += dx;
             max.x += dx;
             bool stoppedY;
-            float dy = SweepAxis(mover, min, max, 1, motion.y, out stoppedY);
+            float dy = SweepAxis(solids, min, max, 1, motion.y, out stoppedY);
             stoppedFalling = stoppedY && motion.y < 0;
             return new Vector3(dx, dy, motion.z);
         }
 
-        static float SweepAxis(Collider mover, Vector3 min, Vector3 max, int axis, float d, out bool stopped)
+        static float SweepAxis(List<Collider> solids, Vector3 min, Vector3 max, int axis, float d, out bool stopped)
         {
             stopped = false;
             int other = 1 - axis;
-            foreach (Collider c in Colliders())
+            foreach (Collider c in solids)
             {
-                if (c.isTrigger || c.transform.IsChildOf(mover.transform))
-                {
-                    continue;
-                }
                 Vector3 cmin, cmax;
                 c.Box(out cmin, out cmax);
                 if (min[other] >= cmax[other] - skin || max[other] <= cmin[other] + skin)
