@@ -174,6 +174,14 @@ public class MenuTests : GameTest
         Assert.Contains("OpenURL: tjmini:promo/promo1", Log);
         Find("promo1").transform.Find("closeBtn3").gameObject.SendMessage("OnMouseDown");
         Assert.Null(Find("promo1"));
+
+        // A level that ends shows both promos on the end panel.
+        StartLevel(1);
+        Speak(90);
+        Wait(12);
+        Assert.NotNull(Find("promo1"));
+        Find("promo4").SendMessage("OnMouseDown");
+        Assert.Contains("OpenURL: tjmini:promo/promo4", Log);
     }
 
     [Fact]

@@ -118,7 +118,7 @@ public static class GameAssets
         p.ReviveHint = Spr<tk2dSprite>("ReviveHint", p.revivePanel, "reviveHint").gameObject;
         MiniAds(p.revivePanel.gameObject);
 
-        p.overPanel = Spr<tk2dSprite>("OverPanel", hud, "overBG").transform;
+        p.overPanel = Spr<tk2dSprite>("EndPanel", hud, "overBG").transform;
         p.endTitleText = Spr<tk2dSprite>("EndTitle", p.overPanel, "levelText_1");
         p.overobj = Spr<tk2dSprite>("Over", p.overPanel, "over").transform;
         p.overProgerssText = Txt("ProgressText", p.overobj, "");
@@ -127,6 +127,7 @@ public static class GameAssets
         p.overRestartBtn = Btn("RestartBtn", p.overPanel, "restart");
         p.overShareBtn = Btn("OverShareBtn", p.overPanel, "share");
         p.overBackAdBtn = Btn("OverBackBtn", p.overPanel, "back");
+        MiniAds(p.overPanel.gameObject);
 
         p.hintPanel = Spr<tk2dSprite>("HintPanel", hud, "hintBG").transform;
         p.hintConfirmBtn = Btn("HintConfirmBtn", p.hintPanel, "btn2");
