@@ -14,7 +14,7 @@ class Program
         {
             Console.WriteLine("> " + line);
             string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            GameObject go = a.Length > 1 ? World.objects.Find(o => o.name == a[1] && o.activeInHierarchy) : null;
+            GameObject go = a.Length > 1 ? GameObject.Find(a[1]) : null;
             try
             {
                 switch (a.Length > 0 ? a[0] : "")

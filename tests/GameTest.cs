@@ -91,7 +91,7 @@ public abstract class GameTest
 
     protected static GameObject Find(string name)
     {
-        return World.objects.Find(go => go.name == name && go.activeInHierarchy);
+        return GameObject.Find(name);
     }
 
     protected static void Tap(string name)
