@@ -285,10 +285,9 @@ public class HeroCtrl : HeroBase {
             else if (volume > moveMinStep && volume < moveMaxStep)
             {
                 // Target speed scales linearly from moveSpeedInit at moveMinStep. With base
-                // thresholds (5, 50), a volume of 27.5 gives 0.9 + 0.5 × 2.5 = 2.15. The top of
-                // the range reaches 3.4, which is above moveSpeedLimit, the value used for louder
-                // input.
-                moveDirection = Vector3.SmoothDamp(moveDirection, new Vector3(moveSpeedInit + ((volume - moveMinStep) / (moveMaxStep - moveMinStep)) * moveSpeedLimit, moveDirection.y, moveDirection.z), ref tmp, speed);
+                // thresholds (5, 50), a volume of 27.5 gives 0.9 + 0.5 × 1.6 = 1.7. The top of
+                // the range reaches moveSpeedLimit, the value used for louder input.
+                moveDirection = Vector3.SmoothDamp(moveDirection, new Vector3(moveSpeedInit + ((volume - moveMinStep) / (moveMaxStep - moveMinStep)) * (moveSpeedLimit - moveSpeedInit), moveDirection.y, moveDirection.z), ref tmp, speed);
             }
             else
             {

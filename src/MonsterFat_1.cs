@@ -33,6 +33,7 @@ public class MonsterFat_1 : MonoBehaviour {
             if(monsterTmps[i]!=null)
             {
                 monsterTmps[i].transform.localPosition = Vector3.right * pos[i];
+                monsterTmps[i].GetComponent<MonsterMoveBase>().isLimit = false;
             }
         }
     }

@@ -14,7 +14,7 @@ public class MonsterMoveBase : MonoBehaviour
     [Header("相对于自身或世界运动 :")]
     public Space space;
     protected Vector3 initPos;
-    private bool isLimit;
+    internal bool isLimit;
 
     [Header("X轴移动速度 :")][Range(0, 50)]
     public float moveSpeed = 2;//x轴
@@ -111,7 +111,7 @@ public class MonsterMoveBase : MonoBehaviour
     /// <summary>
     /// A zero moveSpeed returns before anything, so rotate-only obstacles also need a nonzero
     /// moveSpeed. Once the distance from initPos reaches the limit, isLimit stops all further
-    /// movement.
+    /// movement until a revive puts the monster back and clears it.
     /// </summary>
     void CheckMove()
     {

@@ -57,6 +57,7 @@ public class Monster_1 : MonsterMoveBase
         if (Mathf.Abs(transform.position.x - hero.position.x) > 2)
         {
             transform.position = InitPos;
+            isLimit = false;
             if (GetComponent<Rigidbody>())
             {
                 GetComponent<Rigidbody>().velocity = Vector3.zero;

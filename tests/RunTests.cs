@@ -61,6 +61,12 @@ public class RunTests : GameTest
         float x = Hero.transform.position.x;
         Wait(2);
         Assert.Equal(x, Hero.transform.position.x, 1);
+        Speak(44);
+        Wait(0.5f);
+        float belowTop = Hero.moveDirection.x;
+        Speak(56);
+        Wait(0.5f);
+        Assert.True(Hero.moveDirection.x > belowTop);
         Find("Slider").GetComponent<tk2dUIScrollbar>().Value = 1;
         Wait(2);
         Assert.True(Hero.transform.position.x > x + 1);
@@ -309,19 +315,31 @@ public class RunTests : GameTest
     public void Revive_PutsMonstersAndTheFatGroupBack()
     {
         StartLevel(3);
+        // The fat copies and Monster_1_1 reach their movement limit before the revive and move again after it.
+        Find("FatGroup").GetComponent<MonsterFat_1>().monsterPre.moveDirction = MoveDirection.left;
         Wait(1);
         Transform monster = Find("Monster_1").transform;
         Assert.NotEqual(7f, monster.position.x, 2);
+        Monster_1_1 falling = Find("Monster_1_1").GetComponent<Monster_1_1>();
+        falling.moveDictanceLimit = 1;
+        Hero.transform.position = new Vector3(21.5f, 0.3f, 0);
+        Wait(1.5f);
         Hero.transform.position = new Vector3(23.8f, 0.3f, 0);
-        Wait(1);
+        Wait(2);
         Transform birth = Find("BirthPos").transform;
-        Assert.NotEqual(0f, birth.GetChild(0).localPosition.x, 2);
+        Assert.Equal(-3f, birth.GetChild(0).localPosition.x, 2);
         Singleton<GameEvent>.Instance.revive();
         Assert.Equal(7f, monster.position.x);
         for (int i = 0; i < 3; i++)
         {
             Assert.Equal(new Vector3(1.4f * i, 0, 0), birth.GetChild(i).localPosition);
         }
+        Hero.transform.position = new Vector3(23.8f, 0.3f, 0);
+        Wait(0.5f);
+        Assert.Equal(-1f, birth.GetChild(0).localPosition.x, 1);
+        Hero.transform.position = new Vector3(21.5f, 0.3f, 0);
+        Wait(0.5f);
+        Assert.True(falling.transform.position.x < 19.8f);
     }
 
     [Fact]
