@@ -13,7 +13,7 @@ public class MonsterFat_1 : MonoBehaviour {
     float durationTime = 2f;
 
     float[] pos = { 0, 1.4f, 2.8f };
-    GameObject[] monsterTmps = new GameObject[3];
+    GameObject[] monsterTmps = new GameObject[num];
     #region 复活监听
     void OnEnable()
     {
@@ -41,7 +41,7 @@ public class MonsterFat_1 : MonoBehaviour {
     //在起始点创建n个monsterPre的拷贝，pos分别为0,1.4,2.8
     void CreateMonster()
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < num; i++)
         {
             monsterTmps[i] = Instantiate(monsterPre.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
             Debug.Log(monsterTmps[i]);
