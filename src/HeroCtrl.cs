@@ -100,7 +100,6 @@ public class HeroCtrl : HeroBase {
                     {
                         Debug.Log("long time no operate");
                         TJAds.ShowNormal(new TJAds.Param());
-                        IsAdShow = false;
                         IsAdShow = true;
                         break;
                     }

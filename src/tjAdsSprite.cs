@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using DG.Tweening;
 
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Diagnostics;
@@ -222,7 +221,6 @@ public class tjAdsSprite : MonoBehaviour
             if (TJMain.Instance.isPromoReady(promoId2))
             {
                 promoSp2.gameObject.SetActive(true);
-                promoSp2.gameObject.SetActive(true);
                 promoSp2.enabled = true;
                 promoTwo = TJMain.Instance.GetPromoData(promoId2);
                 promoSp2.sprite = promoTwo.sprite;
@@ -232,7 +230,6 @@ public class tjAdsSprite : MonoBehaviour
             }
             if (TJMain.Instance.isPromoReady(promoId))
             {
-                promoSp.gameObject.SetActive(true);
                 promoSp.gameObject.SetActive(true);
                 promoSp.enabled = true;
                 promoOne = TJMain.Instance.GetPromoData(promoId);
@@ -247,7 +244,6 @@ public class tjAdsSprite : MonoBehaviour
             // The revive panel puts promoId2 into the first slot without a readiness check and
             // hides the second slot.
             promoSp.gameObject.SetActive(true);
-            promoSp.gameObject.SetActive(true);
             promoSp.enabled = true;
             promoOne = TJMain.Instance.GetPromoData(promoId2);
             promoSp.sprite = promoOne.sprite;
@@ -261,7 +257,6 @@ public class tjAdsSprite : MonoBehaviour
         {
             if (TJMain.Instance.isPromoReady(promoId))
             {
-                promoSp.gameObject.SetActive(true);
                 promoSp.gameObject.SetActive(true);
                 promoSp.enabled = true;
                 promoOne = TJMain.Instance.GetPromoData(promoId);
