@@ -1,6 +1,5 @@
 using UnityEngine;
-using System.
-Collections;
+using System.Collections;
 using BelviNia.TJAndroid.TJMiniAd;
 using DG.Tweening;
 

@@ -455,7 +455,7 @@ public class TJAds
             case RuntimePlatform.Android:
                 RemoveBanner(param);
                 ShowAds(param, Type.banner);
-                break; ;
+                break;
         }
     }
 
