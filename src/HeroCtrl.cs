@@ -33,8 +33,8 @@ public class HeroCtrl : HeroBase {
     const float moveSpeedInit = 0.9f;             //向右移动的速度
     const float moveSpeedLimit = 2.5f;
     const float jumpSpeedDowmLimit = -2.8f;    //向下降落的速度
-    Vector3 tmp=Vector3.zero;
-    const float speed = 0.07f;
+    Vector3 moveVelocity=Vector3.zero;
+    const float moveSmoothTime = 0.07f;
     #endregion
 
     #region 图片元件
@@ -279,18 +279,18 @@ public class HeroCtrl : HeroBase {
             // through to the full-speed branch.
             if (volume < moveMinStep)
             {
-                moveDirection = Vector3.SmoothDamp(moveDirection, new Vector3(0, moveDirection.y, moveDirection.z), ref tmp, speed);
+                moveDirection = Vector3.SmoothDamp(moveDirection, new Vector3(0, moveDirection.y, moveDirection.z), ref moveVelocity, moveSmoothTime);
             }
             else if (volume > moveMinStep && volume < moveMaxStep)
             {
                 // Target speed scales linearly from moveSpeedInit at moveMinStep. With base
                 // thresholds (5, 50), a volume of 27.5 gives 0.9 + 0.5 × 1.6 = 1.7. The top of
                 // the range reaches moveSpeedLimit, the value used for louder input.
-                moveDirection = Vector3.SmoothDamp(moveDirection, new Vector3(moveSpeedInit + ((volume - moveMinStep) / (moveMaxStep - moveMinStep)) * (moveSpeedLimit - moveSpeedInit), moveDirection.y, moveDirection.z), ref tmp, speed);
+                moveDirection = Vector3.SmoothDamp(moveDirection, new Vector3(moveSpeedInit + ((volume - moveMinStep) / (moveMaxStep - moveMinStep)) * (moveSpeedLimit - moveSpeedInit), moveDirection.y, moveDirection.z), ref moveVelocity, moveSmoothTime);
             }
             else
             {
-                moveDirection = Vector3.SmoothDamp(moveDirection, new Vector3(moveSpeedLimit, moveDirection.y, moveDirection.z), ref tmp, speed);
+                moveDirection = Vector3.SmoothDamp(moveDirection, new Vector3(moveSpeedLimit, moveDirection.y, moveDirection.z), ref moveVelocity, moveSmoothTime);
             }
 
             if (volume < jumpMinStep)
